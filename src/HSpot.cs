@@ -60,6 +60,7 @@ namespace SimMan
 
 		private void InitializeComponent()
 		{
+			components = new Container();
 			// 
 			// HSpot
 			// 
