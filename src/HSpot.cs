@@ -13,7 +13,7 @@ namespace SimMan
 		public HSpot()
 		{
 			InitializeComponent();
-			tt = new ToolTip();
+			tt = new ToolTip(components);
 			textFont = new Font("Microsoft Sans Serif",7);
 			AllowDrop = true;
 		}
@@ -139,7 +139,7 @@ namespace SimMan
 			// so the parent repaints the area behind this transparent control.
 			this.Bounds = new Rectangle( Bounds.X, Bounds.Y, Bounds.Width-1,Bounds.Height); 
 			this.Bounds = bounds; 
-			Invalidate(Bounds); 
+			Invalidate(); 
 		}
 
 		public void empty()
