@@ -165,19 +165,16 @@ namespace SimMan
 
 		protected override void OnDragDrop(System.Windows.Forms.DragEventArgs e)
 		{
-			string text="";
 			if (e.Data.GetDataPresent(typeof(string)))
 			{
-				string str = (string) (e.Data.GetData(typeof(string)));
-				EventName = str;
+				EventName = (string)e.Data.GetData(typeof(string));
 				HSpotDDPerformed(this);
 			}
 			// A drop may carry a string or another HSpot. When both are present, the HSpot name is
 			// applied last and is the one that stays.
 			if (e.Data.GetDataPresent(this.GetType()))
 			{
-				text = ((HSpot)e.Data.GetData(this.GetType())).EventName;
-				EventName = text;
+				EventName = ((HSpot)e.Data.GetData(this.GetType())).EventName;
 				HSpotDDPerformed(this);
 			}
 		}
