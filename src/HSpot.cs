@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace SimMan
 {
 	/// <summary>
-	/// This is the class that holds associates drag and drop grids that links cells with events
+	/// A transparent spot over a grid cell that links the cell with an event by drag and drop
 	/// </summary>
 	public class HSpot : System.Windows.Forms.UserControl
 	{
